@@ -72,9 +72,9 @@ public class homing_bullet_logic : MonoBehaviour
     {
         Transform target = null;
         
-        // Every tag is checked on each step, so the last tag that has an object wins the steering.
-        // When a tag has no object, the bullet also moves forward by Translate, in addition to its
-        // velocity.
+        // Tags are checked in order and the first one that has an object wins the steering. When
+        // a tag before it has no object, the bullet also moves forward by Translate, in addition to
+        // its velocity.
         foreach (string checkedTag in tagList )
         { 
             target = GameObject.FindGameObjectWithTag(checkedTag)?.transform;
@@ -89,6 +89,7 @@ public class homing_bullet_logic : MonoBehaviour
                 rb.angularVelocity = -rotateAmount * _rotateSpeed;
 
                 rb.velocity = transform.up * _speed;
+                break;
             }
             else {
                 transform.Translate(Vector3.up * _speed * Time.deltaTime);
