@@ -94,6 +94,7 @@ public class Laughing2 : MonoBehaviour
         yield return new WaitForSeconds(frozenTime);
         sprite.color = new Color(1f, 1f, 1f, 1f);
         _speed = 3f;
+        orbitSpeed = 150f;
         frozen = false;
     }
     IEnumerator despawnTimer()
