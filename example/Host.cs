@@ -13,13 +13,11 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    // A launch: the engine's settings at their defaults, then scene 0. Scene 0 is the main menu
+    // A launch, then scene 0. Scene 0 is the main menu
     // and scene 1 the game, as mainmenu_logic's build order says.
     public static void Start()
     {
-        Engine.quit = false;
-        Time.timeScale = 1;
-        Time.fixedDeltaTime = 0.02f;
+        Engine.Launch();
         Engine.RegisterScene(0, Scenes.MainMenu);
         Engine.RegisterScene(1, Scenes.Game);
         Engine.LoadScene(0);

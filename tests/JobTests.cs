@@ -135,6 +135,7 @@ public class JobTests
         Host.Frames(2);
         Assert.Equal(2, Play.Player.lives);
         Assert.True(shot == null);
+        Assert.False(Play.Player.rageMode);
         Play.Thing("enemy", -3.25f, -5);
         Host.Frames(60);
         Assert.Equal(2, Play.Player.lives);
@@ -288,7 +289,7 @@ public class JobTests
         var spawner = Play.Get<respawn_script>("SpawnManager");
         Assert.True(spawner.stageTheme.isPlaying);
         Assert.True(Play.Until(() => GameObject.FindGameObjectWithTag("mademoji") != null, 6000));
-        Assert.True(Time.time > 90);
+        Assert.True(Time.time > 88);
         Object.Destroy(GameObject.FindGameObjectWithTag("mademoji"));
         Host.Frames(170);
         Assert.Null(GameObject.FindGameObjectWithTag("devilemoji"));

@@ -51,12 +51,14 @@ static class Play
         return condition();
     }
 
-    // A prefab as the scene holds it in a serialized field.
-    public static GameObject Prefab(object owner, string field) =>
-        (GameObject)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+    // A prefab as the scene holds it in a serialized field (or an entry of one).
+    public static GameObject Prefab(object owner, string field, int index = -1)
+    {
+        object value = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+        return index < 0 ? (GameObject)value : ((GameObject[])value)[index];
+    }
 
-    public static GameObject EnemyPrefab(int index) =>
-        ((GameObject[])typeof(respawn_script).GetField("enemies", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get<respawn_script>("SpawnManager")))[index];
+    public static GameObject EnemyPrefab(int index) => Prefab(Get<respawn_script>("SpawnManager"), "enemies", index);
 
     public static GameObject[] Items => EnemyPrefab(2).GetComponent<enemy_parameters>().items;
 
