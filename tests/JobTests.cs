@@ -241,6 +241,9 @@ public class JobTests
         Host.Frames(70);
         Assert.Equal(3, devil.transform.position.y, 0.15);
         Assert.True(health.invincible);
+        Play.Thing("bullet", devil.transform.position.x, devil.transform.position.y);
+        Host.Frames(2);
+        Assert.Equal(250, health.health);
         Assert.NotNull(Play.Find("OrbitPattern(Clone)"));
         Host.Frames(60);
         Assert.False(health.invincible);
@@ -384,6 +387,9 @@ public class JobTests
         Host.Frames(2);
         Assert.True(shot == null);
         Assert.False(Play.Get<SpriteRenderer>("Fedora").enabled);
+        shot = Play.Thing("projectile", Play.Position("Fedora").x, Play.Position("Fedora").y);
+        Host.Frames(2);
+        Assert.True(shot != null);
         Host.Frames(60);
         Assert.Equal("19", Play.Text("FedoraTimer"));
         Assert.True(Play.Until(() => Play.Get<SpriteRenderer>("Fedora").enabled, 1200));
