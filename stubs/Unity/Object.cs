@@ -84,7 +84,7 @@ namespace UnityEngine
             foreach (var (from, to) in pairs)
                 for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                        if (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
                             f.SetValue(to, Remap(f.GetValue(from), map));
             return root;
         }
