@@ -61,6 +61,8 @@ namespace UnityEngine
             GameObject copy = Copy(original);
             if (worldPositionStays)
             {
+                copy.transform.position = original.transform.position;
+                copy.transform.rotation = original.transform.rotation;
                 copy.transform.SetParent(parent, true);
             }
             else
