@@ -99,9 +99,11 @@ public static class Host
         }
     });
 
-    // As in Unity, an exception from a script's event is logged and the game goes on.
+    // As in Unity, an event reaches only objects that have had Awake and Start, and an exception from
+    // a script's event is logged and the game goes on.
     static void Safely(Action action)
     {
+        Engine.Prepare();
         try { action(); }
         catch (Exception e) { Debug.LogException(e); }
     }

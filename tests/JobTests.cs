@@ -51,15 +51,17 @@ public class JobTests
         Assert.Equal(2, Play.Get<TMP_Dropdown>("Graphics").value);
         Assert.True(Play.Get<Toggle>("Fullscreen").isOn);
 
-        Host.Click("Play");
-        Host.Frames(2, "Cancel");
-        Host.Click("Options");
-        Host.Frames(1);
         Host.Click("Back");
-        Assert.Equal(1, Time.timeScale);
-        Host.Frames(2, "Cancel");
-        Host.Click("Options");
+        Host.Click("Play");
         Host.Frames(1);
+        Host.Frames(1, "Cancel");
+        Host.Click("Options");
+        Host.Click("Back");
+        Assert.Null(Play.Find("OptionsMenu"));
+        Assert.Equal(1, Time.timeScale);
+        Host.Frames(1);
+        Host.Frames(1, "Cancel");
+        Host.Click("Options");
         Host.Click("Main Menu");
         Host.Frames(1);
         Assert.Equal((0, 1f), (Engine.sceneIndex, Time.timeScale));
