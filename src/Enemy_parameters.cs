@@ -165,7 +165,7 @@ public class enemy_parameters : MonoBehaviour
           health = health - temp.totalDamage;
           _hitAudio.Play(); // play hit audio
             StartCoroutine(bombDamageCooldown());
-            StartCoroutine(hitColor());
+            if (inventoryManager.itemListCount[9] < 1) { StartCoroutine(hitColor()); }
 
                     }
 

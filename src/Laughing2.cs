@@ -19,6 +19,7 @@ public class Laughing2 : MonoBehaviour
     private homing_bullet_logic homing_bullet;
     private float frozenTime;
     private bool frozen;
+    private float unfrozenSpeed;
     private inventory inventoryManager;
     private SpriteRenderer sprite;
     // Start is called before the first frame update
@@ -46,7 +47,7 @@ public class Laughing2 : MonoBehaviour
         }
         else
         {
-            transform.Translate(Vector3.left * _speed * Time.deltaTime);
+            transform.Translate(Vector3.left * _speed * Time.deltaTime, Space.World);
         }
         if(transform.position.x <= -15f)
         {
@@ -71,6 +72,7 @@ public class Laughing2 : MonoBehaviour
             frozen = true;
             frozenTime = bullet.freezeDuration;
             sprite.color = new Color(0f, 0f, 1f, 1f);
+            unfrozenSpeed = _speed;
             _speed = 0f;
             // The orbit has its own speed, so stopping _speed alone would not halt an orbiting
             // face.
@@ -78,12 +80,13 @@ public class Laughing2 : MonoBehaviour
             StartCoroutine(freezeTimer());
         }
 
-        if (other.tag == "homingbullet" && inventoryManager.itemListCount[9] > 0)
+        if (other.tag == "homingbullet" && inventoryManager.itemListCount[9] > 0 && !frozen)
         {
             homing_bullet_logic bullet = other.GetComponent<homing_bullet_logic>();
             frozen = true;
             frozenTime = bullet.freezeDuration;
             sprite.color = new Color(0f, 0f, 1f, 1f);
+            unfrozenSpeed = _speed;
             _speed = 0f;
             orbitSpeed = 0f;
             StartCoroutine(freezeTimer());
@@ -93,7 +96,7 @@ public class Laughing2 : MonoBehaviour
     {
         yield return new WaitForSeconds(frozenTime);
         sprite.color = new Color(1f, 1f, 1f, 1f);
-        _speed = 3f;
+        _speed = unfrozenSpeed;
         orbitSpeed = 150f;
         frozen = false;
     }

@@ -29,6 +29,7 @@ public class Tooltip : MonoBehaviour
         if(string.IsNullOrEmpty(header))
         {
             headerField.gameObject.SetActive(false);
+            headerField.text = header;
         }else
         {
             headerField.gameObject.SetActive(true);

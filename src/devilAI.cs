@@ -29,6 +29,7 @@ public class devilAI : MonoBehaviour
     private GameObject bomb;
     private float frozenTime;
     private bool frozen;
+    private float unfrozenSpeed;
     private inventory inventoryManager;
     private SpriteRenderer sprite;
 
@@ -169,16 +170,18 @@ public class devilAI : MonoBehaviour
             frozen = true;
             frozenTime = bullet.freezeDuration;
             sprite.color = new Color(0f, 0f, 1f, 1f);
+            unfrozenSpeed = _speed;
             _speed = 0f;
             StartCoroutine(freezeTimer());
         }
 
-        if (other.tag == "homingbullet" && inventoryManager.itemListCount[9] > 0)
+        if (other.tag == "homingbullet" && inventoryManager.itemListCount[9] > 0 && !frozen)
         {
             homing_bullet_logic bullet = other.GetComponent<homing_bullet_logic>();
             frozen = true;
             frozenTime = bullet.freezeDuration;
             sprite.color = new Color(0f, 0f, 1f, 1f);
+            unfrozenSpeed = _speed;
             _speed = 0f;
             StartCoroutine(freezeTimer());
         }
@@ -187,7 +190,7 @@ public class devilAI : MonoBehaviour
     {
         yield return new WaitForSeconds(frozenTime);
         sprite.color = new Color(1f, 1f, 1f, 1f);
-        _speed = 3f;
+        _speed = unfrozenSpeed;
         frozen = false;
     }
 

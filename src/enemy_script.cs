@@ -20,6 +20,7 @@ public class enemy_script : MonoBehaviour
     private homing_bullet_logic homing_bullet;
     private float frozenTime;
     private bool frozen;
+    private float unfrozenSpeed;
     private inventory inventoryManager;
     private SpriteRenderer sprite;
 
@@ -71,7 +72,12 @@ public class enemy_script : MonoBehaviour
     IEnumerator smileyMove()
     {
         yield return new WaitForSeconds(2f);
-        _speed = 1f;
+        // A frozen face keeps still; freezeTimer gives it this speed when the freeze ends.
+        unfrozenSpeed = 1f;
+        if (!frozen)
+        {
+            _speed = 1f;
+        }
         _moveDown = true;
     }
     private void OnTriggerEnter2D(Collider2D other)
@@ -84,16 +90,18 @@ public class enemy_script : MonoBehaviour
             frozen = true;
             frozenTime = bullet.freezeDuration;
             sprite.color = new Color(0f, 0f, 1f, 1f);
+            unfrozenSpeed = _speed;
             _speed = 0f;
             StartCoroutine(freezeTimer());
         }
 
-        if (other.tag == "homingbullet" && inventoryManager.itemListCount[9] > 0)
+        if (other.tag == "homingbullet" && inventoryManager.itemListCount[9] > 0 && !frozen)
         {
             homing_bullet_logic bullet = other.GetComponent<homing_bullet_logic>();
             frozen = true;
             frozenTime = bullet.freezeDuration;
             sprite.color = new Color(0f, 0f, 1f, 1f);
+            unfrozenSpeed = _speed;
             _speed = 0f;
             StartCoroutine(freezeTimer());
         }
@@ -102,7 +110,7 @@ public class enemy_script : MonoBehaviour
     {
         yield return new WaitForSeconds(frozenTime);
         sprite.color = new Color(1f, 1f, 1f, 1f);
-        _speed = 3f;
+        _speed = unfrozenSpeed;
         frozen = false;
     }
 }

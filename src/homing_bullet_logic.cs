@@ -73,8 +73,8 @@ public class homing_bullet_logic : MonoBehaviour
         Transform target = null;
         
         // Tags are checked in order and the first one that has an object wins the steering. When
-        // a tag before it has no object, the bullet also moves forward by Translate, in addition to
-        // its velocity.
+        // no tag has an object, the bullet moves forward by Translate, in addition to any velocity
+        // it was given.
         foreach (string checkedTag in tagList )
         { 
             target = GameObject.FindGameObjectWithTag(checkedTag)?.transform;
@@ -91,9 +91,10 @@ public class homing_bullet_logic : MonoBehaviour
                 rb.velocity = transform.up * _speed;
                 break;
             }
-            else {
-                transform.Translate(Vector3.up * _speed * Time.deltaTime);
-            }
+        }
+        if (target == null)
+        {
+            transform.Translate(Vector3.up * _speed * Time.deltaTime);
         }
                 
         

@@ -85,7 +85,7 @@ public class laughingAI : MonoBehaviour
             StartCoroutine(freezeTimer());
         }
 
-        if (other.tag == "homingbullet" && inventoryManager.itemListCount[9] > 0)
+        if (other.tag == "homingbullet" && inventoryManager.itemListCount[9] > 0 && !frozen)
         {
             homing_bullet_logic bullet = other.GetComponent<homing_bullet_logic>();
             frozen = true;

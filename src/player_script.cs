@@ -246,12 +246,12 @@ public class player_script : MonoBehaviour
 
     }
     /// <summary>
-    /// Costs one life unless invulnerable. Losing the last life starts the death sequence;
+    /// Costs one life unless invulnerable or dead. Losing the last life starts the death sequence;
     /// otherwise the player gets 3 s of invulnerability and may enter rage mode.
     /// </summary>
     public void Damage()
     {
-        if(!damaged)
+        if(!damaged && alive)
         {
             lives--;
             livesLost++;

@@ -28,6 +28,7 @@ public class projectile_logic : MonoBehaviour
   private bool bouncing;
   [SerializeField]
   private int bounces;
+  private bool inBounceZone;
   public AudioSource bounceAudio;
 
   [SerializeField]
@@ -98,8 +99,8 @@ public class projectile_logic : MonoBehaviour
     // degrees either way and adds 3 speed.
     if (transform.position.y >= 8 || transform.position.y <= -8 || transform.position.x >= 7.25 || transform.position.x <= -14.5)
     {
-      // While a shot stays in the bounce zone it turns again every frame until bounces runs out.
-      if (bouncing && bounces > 0)
+      // A shot turns once as it enters the bounce zone, not again while it stays there.
+      if (bouncing && bounces > 0 && !inBounceZone)
       {
         switch (Random.Range(0, 2))
         {
@@ -117,7 +118,11 @@ public class projectile_logic : MonoBehaviour
         _speed = _speed + 3;
         bounces = bounces - 1;
       }
-
+      inBounceZone = true;
+    }
+    else
+    {
+      inBounceZone = false;
     }
 
     // Hard removal bounds lie outside the bounce zone, so shots that run out of bounces fly on

@@ -214,6 +214,14 @@ public class JobTests
         Assert.Equal(5, smiley.transform.position.y, 0.1);
         Host.Frames(80);
         Assert.Equal(4, smiley.transform.position.y, 0.1);
+        // Frozen on its slower second descent, it takes that speed up again afterwards.
+        smiley.GetComponent<enemy_parameters>().health = 100;
+        sprite = smiley.GetComponent<SpriteRenderer>();
+        Assert.True(Play.Until(() => sprite.color.r == 0, 120, "Fire1", "Horizontal=1"));
+        Assert.True(Play.Until(() => sprite.color.r == 1, 60));
+        y = smiley.transform.position.y;
+        Host.Frames(60);
+        Assert.Equal(y - 1, smiley.transform.position.y, 0.1);
         Assert.True(Play.Until(() => smiley == null, 900));
     }
 

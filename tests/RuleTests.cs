@@ -11,11 +11,21 @@ public class PlayerRuleTests
     public void J4_HomingBullets_SteerToTheFirstTagWithAnObject()
     {
         Play.Game();
-        Play.Thing("chest", -12, 2);
-        Play.Thing("enemy", 5, 2);
         Play.Inventory.itemListCount[8] = 1;
+        // Tags with no object before the one steered to do not speed the bullet up.
+        GameObject madEmoji = Play.Thing("mademoji", -3.75f, 6);
         Host.Frames(1, "Fire1");
         GameObject homing = Play.Find("HomingBullet(Clone)");
+        float y = homing.transform.position.y;
+        Host.Frames(15);
+        Assert.Equal(y + 2, homing.transform.position.y, 0.1);
+        Object.Destroy(homing);
+        Object.Destroy(madEmoji);
+
+        Play.Thing("chest", -12, 2);
+        Play.Thing("enemy", 5, 2);
+        Host.Frames(1, "Fire1");
+        homing = Play.Find("HomingBullet(Clone)");
         Assert.Equal(-3.75f, homing.transform.position.x);
         Host.Frames(30);
         Assert.True(homing.transform.position.x > -3);
@@ -144,6 +154,15 @@ public class EnemyRuleTests
         Assert.Equal(stopped, frozen.position);
         Assert.True(Play.Until(() => Vector3.Distance(frozen.position, stopped) > 0.01f, 60));
         Assert.True(Time.time < 4.5f);
+        Assert.True(Play.Until(() => faces.All(f => f == null), 300));
+
+        // A longer freeze leaves the face turned another way; after the orbit it still flies left
+        // on screen and goes past x -15.
+        Play.Inventory.itemListCount[9] = 3;
+        faces = Play.Enemy(8, -3.25f, 2).transform.Cast<Transform>().ToArray();
+        foreach (Transform face in faces) face.GetComponent<enemy_parameters>().health = 100;
+        Assert.True(Play.Until(() => (frozen = faces.FirstOrDefault(f => f.GetComponent<SpriteRenderer>().color.r == 0)) != null, 90, "Fire1"));
+        Assert.True(Play.Until(() => frozen == null, 600));
     }
 }
 
