@@ -141,14 +141,22 @@ public class EnemyRuleTests
     [Fact]
     public void J9_Laughing2_FrozenFaceOrbitsAgain()
     {
+        Transform[] faces = null;
+        // A ring of faces comes in; the player shoots until one of them is frozen for 0.5 s a count.
+        Transform FreezeAFace(int count)
+        {
+            Play.Inventory.itemListCount[9] = count;
+            GameObject ring = Play.Enemy(8, -3.25f, 2);
+            Host.Frames(1);
+            faces = ring.transform.Cast<Transform>().ToArray();
+            foreach (Transform face in faces) face.GetComponent<enemy_parameters>().health = 100;
+            Transform found = null;
+            Assert.True(Play.Until(() => (found = faces.FirstOrDefault(f => f.GetComponent<SpriteRenderer>().color.r == 0)) != null, 90, "Fire1"));
+            return found;
+        }
+
         Play.Game();
-        Play.Inventory.itemListCount[9] = 1;
-        GameObject ring = Play.Enemy(8, -3.25f, 2);
-        Host.Frames(1);
-        Transform[] faces = ring.transform.Cast<Transform>().ToArray();
-        foreach (Transform face in faces) face.GetComponent<enemy_parameters>().health = 100;
-        Transform frozen = null;
-        Assert.True(Play.Until(() => (frozen = faces.FirstOrDefault(f => f.GetComponent<SpriteRenderer>().color.r == 0)) != null, 90, "Fire1"));
+        Transform frozen = FreezeAFace(1);
         Vector3 stopped = frozen.position;
         Host.Frames(20);
         Assert.Equal(stopped, frozen.position);
@@ -158,10 +166,7 @@ public class EnemyRuleTests
 
         // A longer freeze leaves the face turned another way; after the orbit it still flies left
         // on screen and goes past x -15.
-        Play.Inventory.itemListCount[9] = 3;
-        faces = Play.Enemy(8, -3.25f, 2).transform.Cast<Transform>().ToArray();
-        foreach (Transform face in faces) face.GetComponent<enemy_parameters>().health = 100;
-        Assert.True(Play.Until(() => (frozen = faces.FirstOrDefault(f => f.GetComponent<SpriteRenderer>().color.r == 0)) != null, 90, "Fire1"));
+        frozen = FreezeAFace(3);
         Assert.True(Play.Until(() => frozen == null, 600));
     }
 }
