@@ -255,10 +255,10 @@ public class moaiAI : MonoBehaviour
         {
             float yPosition;
             float xPosition;
-            yPosition = Random.Range(-10f, 5f);
-            xPosition = Random.Range(-6f, 6f);
+            xPosition = Random.Range(-10f, 5f);
+            yPosition = Random.Range(-6f, 6f);
 
-            Vector3 targetPosition = new Vector3(yPosition, xPosition, 0f);
+            Vector3 targetPosition = new Vector3(xPosition, yPosition, 0f);
             GameObject warningIndicator = Instantiate(target, targetPosition, Quaternion.identity);
             yield return new WaitForSeconds(1f);
 
