@@ -37,9 +37,6 @@ public class Tooltip : MonoBehaviour
         }
         contentField.text = content;
 
-        int headerLength = headerField.text.Length;
-        int contentLenght = contentField.text.Length;
-
         // Width is measured after the text is set, so it reflects the new content.
         layoutElement.enabled = (Mathf.Max(headerField.preferredWidth, contentField.preferredWidth) >= layoutElement.preferredWidth);
     }
@@ -48,9 +45,6 @@ public class Tooltip : MonoBehaviour
     {
         if(Application.isEditor)
         {
-            int headerLength = headerField.text.Length;
-            int contentLenght = contentField.text.Length;
-
             layoutElement.enabled = (Mathf.Max(headerField.preferredWidth, contentField.preferredWidth) >= layoutElement.preferredWidth);
 
         }
