@@ -18,7 +18,7 @@ public class fedoraMovement : MonoBehaviour
     private float fedoraCurrentHealth;
     private bool fedoraHit;
     public float fedoraTimer = 20;
-    private float fedoraMaxHealth2;
+    private float inventoryFedoraHealth;
     
     // Start is called before the first frame update
     void Start()
@@ -35,8 +35,8 @@ public class fedoraMovement : MonoBehaviour
         fedoraRespawn();
         // When the inventory's max health changes, current health goes up by one on that frame,
         // whichever way max moved.
-        fedoraMaxHealth2 = inventoryManager.fedorahealth;
-        if(fedoraMaxHealth != fedoraMaxHealth2)
+        inventoryFedoraHealth = inventoryManager.fedorahealth;
+        if(fedoraMaxHealth != inventoryFedoraHealth)
         {
             fedoraCurrentHealth = fedoraCurrentHealth + 1;
         }
