@@ -3,7 +3,7 @@ using UnityEngine;
 public class savedItem : MonoBehaviour
 {
     public GameObject savedPopup;
-    private GameObject savedPopup2;
+    private GameObject openPopup;
     private pause_game pauseManager;
     // Start is called before the first frame update
     public void Start()
@@ -20,8 +20,8 @@ public class savedItem : MonoBehaviour
     public void itemPopup()
     {
         
-        savedPopup2 = GameObject.FindGameObjectWithTag("wishlistPopup");
-        if(savedPopup2 == null && pauseManager.pause == false)
+        openPopup = GameObject.FindGameObjectWithTag("wishlistPopup");
+        if(openPopup == null && pauseManager.pause == false)
         {
             {
             Instantiate(savedPopup, Vector3.zero, Quaternion.identity);
